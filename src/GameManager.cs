@@ -181,7 +181,7 @@ public class GameManager : MonoBehaviour
             // The restored items are pushed into the backpack UI once, after a delay, so the grid
             // slots exist first; false is passed as the second argument here, while new drops pass
             // true.
-            int[] datas = KnapsackManager.Instance.GetItemArray();
+            int[] datas = KnapsackManager.Instance.GetItemArray().ToArray();
             foreach (int i in datas)
             {
                 Debug.Log("itemid: "+i+" , 名称: "+KnapsackManager.getItemList()[i].Name);
