@@ -76,8 +76,8 @@ public static class Host
                     Frames(1);
                     break;
                 case "look":
-                    Look();
                     Frames(1);
+                    Look();
                     break;
                 default:
                     Console.WriteLine("commands: wait N, key NAME N, pad left|right|attack|jump N, click NAME, point [NAME], look");
@@ -135,6 +135,10 @@ public static class Host
         {
             var on = anim.bools.Where(p => p.Value).Select(p => p.Key).Concat(anim.triggers.Select(p => p.Key + " x" + p.Value));
             Console.WriteLine(anim.name + " animator: " + string.Join(", ", on));
+        }
+        foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy>())
+        {
+            Console.WriteLine(enemy.name + " at " + enemy.transform.position + ", hp " + enemy.hp.ToString("f2"));
         }
         Player player = UnityEngine.Object.FindObjectOfType<Player>();
         Console.WriteLine(player ? "player at " + player.transform.position : "no player");
