@@ -207,7 +207,7 @@ public static class Host
     // Level 1 is the town, level 2 the field; both share the player, camera, HUD and managers.
     static void BuildLevel(bool town)
     {
-        Box("Floor", 0, -1, 200, 1, false).tag = "Floor";
+        Box("Floor", 0, -1, 200, 1, false).gameObject.tag = "Floor";
 
         GameObject player = new GameObject("Player", typeof(Player), typeof(PlayerController), typeof(Animator), typeof(Rigidbody2D),
             typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(ShutHurt), typeof(AttackClip)) { tag = "Player" };
