@@ -29,7 +29,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = OwnerOf(original);
             Clone(source, map).name = source.name + "(Clone)";
             foreach (var pair in map)
             {
@@ -48,9 +48,12 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            (copy as GameObject ?? ((Component)(Object)copy).gameObject).transform.position = position;
+            OwnerOf(copy).transform.position = position;
             return copy;
         }
+
+        // The GameObject itself, or the one a component is on.
+        static GameObject OwnerOf(Object obj) => obj as GameObject ?? ((Component)obj).gameObject;
 
         static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
         {
@@ -96,7 +99,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target as GameObject ?? ((Component)target).gameObject).kept = true;
+            OwnerOf(target).kept = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
