@@ -3,10 +3,9 @@ using UnityEngine;
 public class AttackJudgement : MonoBehaviour
 {
     /// <summary>
-    /// This is readonly and never assigned, so it stays 0 and the 0.5 second check compares against
-    /// game start.
+    /// Time of the last hit, so hits come at most once every 0.5 seconds.
     /// </summary>
-    private readonly float time;
+    private float time;
 
     // Use this for initialization
     void Start ()
@@ -21,10 +20,15 @@ public class AttackJudgement : MonoBehaviour
         {
             if (Time.time - time > 0.5f)
             {
+                time = Time.time;
                 Debug.Log(coll.GetComponent<Enemy>().hp);
-                // Unlike enemy attacks, this damage has no minimum of 1 and can be zero or
-                // negative.
+                // Unlike enemy attacks, this damage has no minimum of 1; it can be zero but not
+                // negative, which would heal the enemy.
                 float damage = Player.Instance.getRandomAtk() - coll.GetComponent<Enemy>().def;
+                if (damage < 0f)
+                {
+                    damage = 0f;
+                }
                 coll.GetComponent<Enemy>().DecreaseHp(damage);
                 Debug.Log(coll.GetComponent<Enemy>().hp);
                 // Knockback is 45% of the horizontal distance from this hitbox, pushing the enemy

@@ -38,10 +38,9 @@ public class EnemyMaker : MonoBehaviour {
                 {
                     if (cur_enemy.transform.position.x <= rightPoint.transform.position.x)
                     {
-                        // Exact float equality means an enemy counts only while it stays at the
-                        // spawn height y; one that moves off it is not counted, and extra enemies
-                        // are spawned.
-                        if (cur_enemy.transform.position.y == y)
+                        // An enemy counts while it stays within one unit of the spawn height y,
+                        // so one that falls, lands or is knocked off it is still counted.
+                        if (Mathf.Abs(cur_enemy.transform.position.y - y) < 1f)
                         {
                             existed_enemy_num++;
                         }

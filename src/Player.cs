@@ -98,15 +98,17 @@ public class Player : MonoBehaviour
             UIWindow.Instance.SetWindowTitle("提示");
             UIWindow.Instance.SetLeftButtonName("返回城镇");
             UIWindow.Instance.SetRightButtonName("让我死在这");
-            // A listener is added on every death and never removed, so repeated deaths stack
-            // handlers. Returning to town restores 30% of max hp and mp and halves exp. For
-            // example, max_hp 20 gives 6 hp.
+            // Listeners are cleared first because UIWindow is shared, so handlers from an earlier
+            // death would otherwise fire too. Returning to town restores 30% of max hp and mp and
+            // halves exp. For example, max_hp 20 gives 6 hp.
+            UIWindow.Instance.leftButton.onClick.RemoveAllListeners();
             UIWindow.Instance.leftButton.onClick.AddListener(() => {
                 current_hp = max_hp * 0.3f;
                 current_mp = max_mp * 0.3f;
                 exp = exp *0.5f;
                 GameManager.Instance.Switch2Level(1);
             });
+            UIWindow.Instance.rightButton.onClick.RemoveAllListeners();
             UIWindow.Instance.rightButton.onClick.AddListener(UIWindow.Instance.Hide);
             UIWindow.Instance.Show();
             
@@ -211,9 +213,9 @@ public class Player : MonoBehaviour
         Instance.gameObject.GetComponent<ShutHurt>().ShowIncreaseExp(exp_award);
         GameManager.Instance.PutMessage("获得经验值 :  "+exp_award +"  exp");
         Instance.exp += exp_award;
-        // Only one level is gained per award, even if the exp covers several levels. The leftover
-        // exp subtracts the threshold of the level just passed.
-        if (Instance.exp >= Instance.level_exp_array[Instance.level])
+        // Only one level is gained per award, even if the exp covers several levels, and none past
+        // level 100. The leftover exp subtracts the threshold of the level just passed.
+        if (Instance.level < 100 && Instance.exp >= Instance.level_exp_array[Instance.level])
         {
             Instance.level++;
             Instance.max_hp *= 1.05f;

@@ -160,6 +160,12 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
         UsePotion();
+        // Key edges are also kept in the button flags here, because a frame without a physics
+        // step would miss them in FixedUpdate.
+        if (Input.GetKeyDown(KeyCode.Space)) { isJump = 1; }
+        if (Input.GetKeyUp(KeyCode.LeftArrow)) { isMoveLeft = 2; }
+        if (Input.GetKeyUp(KeyCode.RightArrow)) { isMoveRight = 2; }
+        if (Input.GetKeyUp(KeyCode.A)) { isAttack = 2; }
     }
 
 

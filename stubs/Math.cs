@@ -122,6 +122,7 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
+        public static float Abs(float f) => System.Math.Abs(f);
         public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
     }
 

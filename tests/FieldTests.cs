@@ -74,6 +74,11 @@ public class FieldTests
         Host.Run("wait 5");
         Assert.True(turned.position.x > 2.2f);
         Assert.Equal(-1f, turned.localScale.x);
+
+        // One that landed lower than the spawn height still counts.
+        turned.position += new Vector3(0, -0.3f, 0);
+        Host.Run("wait 250");
+        Assert.Equal(6, Between(2, 10).Length);
     }
 
     [Fact]
@@ -89,6 +94,8 @@ public class FieldTests
         Assert.False(GameObject.Find("Attack").GetComponent<Collider2D>().enabled);
 
         float hp = enemy.hp;
+        Host.Run("wait 25");
+        Player.Instance.transform.position = new Vector3(enemy.transform.position.x - 0.9f, 0, 0);
         Host.Run("pad attack 1");
         Assert.True(enemy.hp < hp);
     }
@@ -109,6 +116,8 @@ public class FieldTests
         Assert.True(Play.Anim("UIWindow").GetBool("isShow"));
         Assert.Equal(("是否返回城镇？", "返回城镇", "让我死在这"), (Play.Text("MainContent"), Play.Text("LeftButtonText"), Play.Text("RightButtonText")));
 
+        // A further hit while dead sets the buttons up again, not twice.
+        Player.Instance.DecreaseHp(1);
         Host.Run("click RightButton");
         Assert.False(Play.Anim("UIWindow").GetBool("isShow"));
 
