@@ -208,7 +208,7 @@ public class KnapsackManager : MonoBehaviour
         string content = GetToolTipText(item);
 
         //更新工具提示文本
-        ToolTip.Instance.UpdateTolTip(content);
+        ToolTip.Instance.UpdateToolTip(content);
         isShow = true;
     }
 

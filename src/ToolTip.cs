@@ -36,7 +36,7 @@ public class ToolTip : MonoBehaviour
         anim = GetComponent<Animator>();
     }
 
-    public void UpdateTolTip(string content)
+    public void UpdateToolTip(string content)
     {
         toolTipText.text = content;
     }
