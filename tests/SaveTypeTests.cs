@@ -4,7 +4,7 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using Xunit;
 
-// J17: the Easy Save 2 user types write an object into a stream and read it back field for field.
+// The Easy Save 2 user types write an object into a stream and read it back field for field.
 public class SaveTypeTests
 {
     static T RoundTrip<T>(ES2Type type, T data)
